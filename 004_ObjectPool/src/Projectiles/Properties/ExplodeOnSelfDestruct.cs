@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace ObjectPool.Projectiles.Properties {
+	public class ExplodeOnSelfDestruct : ExplosiveBase {
+		protected override void SetPropertyInfo() {
+			InfoString = "Explodes on impact." + 
+				"\n Explosive Damage: " + ExplosionDamage + "\n Explosion Radius: " + Radius;
+		}
+
+		protected override void SelfDestructEventHandler(SelfDestructEventArgs e) {
+			this.DoExplosiveDamage();
+		}
+	}
+}
