@@ -1,4 +1,5 @@
 using Level;
+using UnityEngine;
 
 internal sealed partial class LevelObjectsBinder
 {
@@ -7,4 +8,19 @@ internal sealed partial class LevelObjectsBinder
 	/// LevelObjects.
 	/// </summary>
 	private LevelObjects _levelObjects;
+
+	internal void SetLevelObjects (LevelObjects levelObjects)
+	{
+		_levelObjects = levelObjects;
+	}
+
+	internal Transform GetInstance (Transform prefab, Vector3 position, Quaternion rotation)
+	{
+		return (Transform)Object.Instantiate (prefab, position, rotation);
+	}
+
+	internal void ReleaseObject (GameObject levelObject)
+	{
+		Object.Destroy (levelObject);
+	}
 }

@@ -86,7 +86,7 @@ namespace ObjectPool
         /// <summary>
         /// Occurs when object was damaged, but didn't reached zero lifepoints yet.
         /// </summary>
-        public override event ObjectDamagedEventHandler ObjectDamaged
+        public override event LevelObject.ObjectDamagedEventHandler ObjectDamaged
         {
             // Subscriptions go straight to the base object. BaseLevelObject must be set before any
             // subscription, or this throws.
@@ -97,7 +97,7 @@ namespace ObjectPool
         /// <summary>
         /// Occurs when object received so many damage, that its lifepoints depleted.
         /// </summary>
-        public override event LifepointsDepletedEventHandler LifepointsDepleted
+        public override event LevelObject.LifepointsDepletedEventHandler LifepointsDepleted
         {
             add { BaseLevelObject.LifepointsDepleted += value; }
             remove { BaseLevelObject.LifepointsDepleted -= value; }
@@ -106,7 +106,7 @@ namespace ObjectPool
         /// <summary>
         /// Occurs when object wants to spawn a new object.
         /// </summary>
-        public override event ObjectSpawnRequestedEventHandler ObjectSpawnRequested
+        public override event LevelObject.ObjectSpawnRequestedEventHandler ObjectSpawnRequested
         {
             add { BaseLevelObject.ObjectSpawnRequested += value; }
             remove { BaseLevelObject.ObjectSpawnRequested -= value; }
@@ -116,7 +116,7 @@ namespace ObjectPool
         /// <summary>
         /// Occurs when object wants to destruct.
         /// </summary>
-        public override event ObjectDestructionRequestedHandler ObjectDestructionRequested
+        public override event LevelObject.ObjectDestructionRequestedHandler ObjectDestructionRequested
         {
             add { BaseLevelObject.ObjectDestructionRequested += value; }
             remove { BaseLevelObject.ObjectDestructionRequested -= value; }

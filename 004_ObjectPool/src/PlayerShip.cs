@@ -458,7 +458,7 @@ namespace ObjectPool {
         /// </summary>
         private void ItemObjectSpawnRequestHandler(IItem sender, ObjectSpawnRequestedEventArgs e) {
             // Spawned objects must carry a LevelObject so they can be passed to SpawnObject.
-            ILevelObject lo = e.ObjectToSpawn.GetComponent<LevelObject>(); 
+            ILevelObject lo = e.ObjectToSpawn.GameObjectReference().GetComponent<LevelObject>(); 
 
             if (lo == null) {
                 throw new ArgumentException("Item has requested the spawning of an object, that has no LevelObject script attached! This is not allowed.");

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEditorFassade;
-using UnityEditorFassade.Ship;
 
 /// <summary>
 /// Text readout of the ship's heat level, with a warning added while the heat limit is exceeded.

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEditorFassade;
-using UnityEditorFassade.ScoreSystem;
 
 /// <summary>
 /// Spawns a floating multiplier item at the scoring position whenever a combo adds points with a

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using ItemPool;
 using ShopSystem;
@@ -47,5 +48,11 @@ internal sealed partial class ItemTransactions : IItemTransactions
     {
         __inventoryMoney.AddMoney(item.Price);
         __validateNotNull(item);
+    }
+    void __validateNotNull(IItem item)
+    {
+        if (item == null) {
+            throw new ArgumentNullException("item");
+        }
     }
 }

@@ -82,4 +82,28 @@ internal sealed partial class GameLevelControls : ILevelControls
         _PlayerShip = _LevelObjects.GetActivePlayerShip();
         _PlayerInput.SetPlayerShip(_PlayerShip);
     }
+
+    public void LoadMainMenue()
+    {
+        Application.LoadLevel("MainMenu");
+    }
+
+    // The level objects' events are raised again as this class's own.
+    private void HandleEverything()
+    {
+        if (AllMissionCriticalObjectsDestroyed != null)
+            AllMissionCriticalObjectsDestroyed();
+    }
+
+    private void HandleEverything(object sender, LevelObjectSpawnedEventArgs e)
+    {
+        if (LevelObjectSpawned != null)
+            LevelObjectSpawned(sender, e);
+    }
+
+    private void HandleEverything(object sender, LevelObjectDestroyedEventArgs e)
+    {
+        if (LevelObjectDestroyed != null)
+            LevelObjectDestroyed(sender, e);
+    }
 }

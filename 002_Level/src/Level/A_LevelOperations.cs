@@ -55,7 +55,7 @@ internal sealed partial class LevelProgression : ILevelOperations
 	{		
 		
 		if (_currentLevel == 1)
-			return LevelOfDifficulty.Easy;
+			return LevelOfDifficulty.easy;
 
 		Array arrayLoD = Enum.GetValues (typeof(LevelOfDifficulty));
 		Int32 nArrayLoD = arrayLoD.Length;
@@ -106,5 +106,32 @@ internal sealed partial class LevelProgression : ILevelOperations
 			LoadLevel(_currentLevel);
 			_isLevelLocked = false;
 		}
+	}
+
+	internal void SetNextLevelSizeIncrease (int nextLevelSizeIncrease)
+	{
+		_nextLevelSizeIncrease = nextLevelSizeIncrease;
+	}
+
+	internal void SetLevelGeometry (LevelGeometry levelGeometry)
+	{
+		_levelGeometry = levelGeometry;
+	}
+
+	internal void SetLevelObjects (LevelObjects levelObjects)
+	{
+		_levelObjects = levelObjects;
+	}
+
+	/// <summary>
+	/// Clears the level, grows it by the size increase for each level after the first, then
+	/// spawns the player ship and the asteroids, which keep clear of the ship.
+	/// </summary>
+	private void LoadLevel (int level)
+	{
+		_levelObjects.ResetLevelObjects ();
+		_levelGeometry.InitializeLevelBounds ((level - 1) * _nextLevelSizeIncrease);
+		_levelObjects.SpawnPlayerShip ();
+		_levelObjects.SpawnAsteroids ();
 	}
 }

@@ -33,4 +33,12 @@ internal sealed partial class LevelGeometry : ILevelGeometry
 	public Vector3 LevelBounds {
 		get { return sharedLevelSize;}
 	}
+
+	/// <summary>
+	/// The shared size becomes the minimum bounds grown by sizeIncrease on x and z.
+	/// </summary>
+	internal void InitializeLevelBounds (int sizeIncrease)
+	{
+		sharedLevelSize = MinimumLevelBounds + new Vector3 (sizeIncrease, 0.0f, sizeIncrease);
+	}
 }

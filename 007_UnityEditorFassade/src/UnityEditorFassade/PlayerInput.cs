@@ -56,14 +56,60 @@ namespace UnityEditorFassade
             return _LevelObjects.GetActivePlayerShip();
         }
 
+        public void UseItem(ObjectPool.ShipItemSlot slot)
+        {
+            ReferenceToPlayerShip.UseItem(slot);
+        }
+
+        public void RotateLeft()
+        {
+            ReferenceToPlayerShip.RotateLeft();
+        }
+
+        public void RotateRight()
+        {
+            ReferenceToPlayerShip.RotateRight();
+        }
+
+        public void SlowDownRotation()
+        {
+            ReferenceToPlayerShip.SlowDownRotation();
+        }
+
+        public void RotateLeft(float percentageOfMaxEngineOutput)
+        {
+            ReferenceToPlayerShip.RotateLeft(percentageOfMaxEngineOutput);
+        }
+
+        public void RotateRight(float percentageOfMaxEngineOutput)
+        {
+            ReferenceToPlayerShip.RotateRight(percentageOfMaxEngineOutput);
+        }
+
+        public void SlowDownRotation(float percentageOfMaxEngineOutput)
+        {
+            ReferenceToPlayerShip.SlowDownRotation(percentageOfMaxEngineOutput);
+        }
+
+        public void FireMainEngine()
+        {
+            ReferenceToPlayerShip.FireMainEngine();
+        }
+
+        public void FireMainEngine(float percentageOfMaxEngineOutput)
+        {
+            ReferenceToPlayerShip.FireMainEngine(percentageOfMaxEngineOutput);
+        }
+
         /// <summary>
-        /// The old item is removed and sold before the new one is bought, so its sale is credited
-        /// before the new price is charged.
+        /// The old item, if any, is removed and sold before the new one is bought, so its sale is
+        /// credited before the new price is charged.
         /// </summary>
         public void BuyItem(IItem item, ObjectPool.ShipItemSlot slot)
         {
             IItem oldItem = ReferenceToPlayerShip.RemoveItem(slot);
-            SellItem(oldItem);
+            if (oldItem != null)
+                SellItem(oldItem);
             _ItemTransactions.BuyItem(item);
             ReferenceToPlayerShip.AddItem(item, slot);
         }
@@ -119,6 +165,17 @@ namespace UnityEditorFassade
             {
                 Debug.Log("Not enough money.");
             }
+        }
+
+        /// <summary>
+        /// Empties every slot of the ship and takes away all owned items and all money.
+        /// </summary>
+        public void ResetItemsAndMoney()
+        {
+            foreach (ObjectPool.ShipItemSlot slot in ReferenceToPlayerShip.GetAvailableItemSlots())
+                ReferenceToPlayerShip.RemoveItem(slot);
+            _ItemTransactions.RemoveAllOwnedItems();
+            _Money.RemoveAllMoney();
         }
     }
 }
