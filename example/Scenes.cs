@@ -132,7 +132,7 @@ public static class Scenes
         ship.ShipItemSlots = new ShipItemSlot[] { ShipItemSlot.front };
         ship.ShipItemSlotPositions = new Transform[] { Child(hull.transform, "FrontSlot", new Vector3(0f, 0f, 1f)).transform };
         ship.ShieldEffect = Child(hull.transform, "Shield", Vector3.zero, typeof(Renderer));
-        ship.ShieldMaxLifepoints = 2;
+        ship.ShieldMaxLifepoints = 1;
         ship.ShieldUpRechargeIntervall = 1f;
         ship.ShieldUpRechargeIntervallLifepointGain = 1;
         ship.ShieldDownRechargeTime = 5f;

@@ -56,6 +56,9 @@ public class GameTests
         body.velocity = new Vector3(5f, 0f, 0f);
         Host.RunFrames(3);
         Assert.InRange(body.position.x, 0f, 1f);
+
+        Play.Key("Escape");
+        Assert.Equal("MainMenu", Application.loadedLevelName);
     }
 
     [Fact]
@@ -174,10 +177,10 @@ public class GameTests
     public void ShieldsTakeHitsFirstThenTheHullLessItsArmour()
     {
         ShieldedPlayerShip ship = (ShieldedPlayerShip)Play.NewGame();
-        Assert.Equal(2, ship.ShieldLifepoints);
-        Play.Damage(ship, 1);
         Assert.Equal(1, ship.ShieldLifepoints);
-        Play.Damage(ship, 5);
+        Play.Park(Play.Find<IAsteroid>(), 15f, 16f);
+        Host.RunFrames(1);
+        Assert.Equal(0, ship.ShieldLifepoints);
         Assert.False(ship.ShieldsUp);
         Assert.Equal(1, ship.CurrentLifepoints);
         Host.RunFrames(1);
@@ -192,7 +195,7 @@ public class GameTests
 
         Host.RunFrames(250);
         Assert.True(ship.ShieldsUp);
-        Assert.Equal(2, ship.ShieldLifepoints);
+        Assert.Equal(1, ship.ShieldLifepoints);
         Assert.Contains("object Shield at", Screen());
         ship.ResetUpgrades();
     }

@@ -4,10 +4,6 @@ namespace Tools
 {
 	public class Vector3Random
 	{
-		public Vector3Random()
-		{
-		}
-
 		/// <summary>
 		/// Each axis is a random value between 0 and the spread's value on that axis.
 		/// </summary>
