@@ -35,9 +35,11 @@ public static class Program
         string command = space < 0 ? line : line.Substring(0, space);
         string rest = space < 0 ? "" : line.Substring(space + 1);
         string[] words = rest.Split(' ');
-        int number;
+        // A trailing number counts (hold) or picks the n-th control (click, slide).
+        int number = 1;
         bool numbered = words.Length > 1 && int.TryParse(words[words.Length - 1], out number);
-        number = numbered ? int.Parse(words[words.Length - 1]) : 1;
+        if (!numbered)
+            number = 1;
         string withoutNumber = numbered ? rest.Substring(0, rest.LastIndexOf(' ')) : rest;
 
         switch (command)
