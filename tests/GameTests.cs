@@ -111,6 +111,14 @@ public class GameTests
         Assert.False(shielded.ShieldEffect.active);
         Play.Damage(shielded, 1);
         Assert.Equal(1, shielded.CurrentLifepoints);
+
+        ShieldedAsteroid strong = (ShieldedAsteroid)UnityEngine.Object.Instantiate(Play.FindAll<ShieldedAsteroid>()[1]);
+        strong.MaxShieldStrength = 2;
+        Host.RunFrames(1);
+        Play.Damage(strong, 1);
+        Assert.Equal(1, strong.CurrentShieldStrength);
+        Host.RunFrames(55);
+        Assert.Equal(2, strong.CurrentShieldStrength);
     }
 
     [Fact]
@@ -171,6 +179,18 @@ public class GameTests
         string screen = Screen();
         Assert.Contains("HeatRing2 at (-3.0, 28.0) alpha 1.00", screen);
         Assert.Contains("HeatRing3 at (-4.0, 28.0) alpha 0.00", screen);
+
+        // A maximum that is not a multiple of the four rings, and one below their count.
+        foreach (int maximum in new[] { 10, 2 })
+        {
+            ((PlayerShip)ship).HeatSinkInitialHeatThreshholdValue = maximum;
+            ((PlayerShip)ship).HeatSinkInitialHeatExchangeRateValue = 0f;
+            ship.ResetUpgrades();
+            ship.RemoveHeat(ship.HeatLevel);
+            ship.AddHeat(maximum);
+            Host.RunFrames(1);
+            Assert.DoesNotContain("textarea", Screen());
+        }
     }
 
     [Fact]
@@ -218,6 +238,9 @@ public class GameTests
         }
         Host.RunFrames(30);
         Assert.Equal(3, Screen().Split('\n').Count(l => l.Contains("LifeIcon(Clone)") && l.EndsWith("alpha 0.00")));
+        Assert.Contains("textfield: UnplayedNamer", Screen());
+        Play.Key("n");
+        Play.Key("h");
         Assert.Contains("textfield: UnplayedNamer", Screen());
 
         Host.Type("Ada");

@@ -61,6 +61,21 @@ public class MenuTests
         Assert.Contains("slider: 0.30", options);
         Assert.Contains("label: Keyboard\n", options.Replace("\r", ""));
         Screen.SetResolution(1024, 768, false);
+
+        // A display that offers only resolutions below 1024x768 keeps them.
+        Resolution[] offered = Host.Resolutions;
+        Host.Resolutions = new[] { new Resolution { width = 800, height = 600 }, new Resolution { width = 640, height = 480 } };
+        try
+        {
+            Play.Scene("MainMenu");
+            Play.Key("o");
+            Host.RunFrames(1);
+            Assert.Contains("label: 640 x 480", Host.Screen());
+        }
+        finally
+        {
+            Host.Resolutions = offered;
+        }
     }
 
     [Fact]

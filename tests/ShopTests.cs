@@ -54,7 +54,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void BuyingChecksTheMoneyFirstAndSellingPaysThePrice()
+    public void BuyingChecksTheMoneyFirstAndSellingPaysOnceForAnOwnedItem()
     {
         IItem cheap = PricedItem(30), dear = PricedItem(50);
         ItemPool.Constructor items = new ItemPool.Constructor(new List<IItem> { cheap, dear }, new List<IItem>());
@@ -68,8 +68,11 @@ public class ShopTests
         shop.ItemTransactionsInterface.BuyItem(cheap);
         Assert.Equal(0, shop.MoneyInterface.CurrentMoney);
         Assert.Same(cheap, Assert.Single(shop.ItemTransactionsInterface.GetOwnedItems()));
+        shop.ItemTransactionsInterface.SellItem(cheap);
+        shop.ItemTransactionsInterface.SellItem(cheap);
         shop.ItemTransactionsInterface.SellItem(dear);
-        Assert.Equal(50, shop.MoneyInterface.CurrentMoney);
+        Assert.Equal(30, shop.MoneyInterface.CurrentMoney);
+        Assert.Empty(shop.ItemTransactionsInterface.GetOwnedItems());
         Assert.Equal(new[] { cheap, dear }, shop.ItemTransactionsInterface.GetAllItems());
     }
 

@@ -360,6 +360,7 @@ namespace ObjectPool {
         }
 
         public void ResetUpgrades() {
+            MaxSpeedOfRigidbody -= _numberOfEngineUpgrades * MainEngineThrustUpdateValue;
             _initializeUpgradesWithDefaultValues = true;
             InitializeUpgrades();
         }
@@ -514,6 +515,7 @@ namespace ObjectPool {
             }
 
             _items[slot] = null;
+            _itemSlotItemInstances[slot] = null;
 
             return removedItem;
         }

@@ -112,7 +112,9 @@ namespace ObjectPool {
 			StopAllCoroutines();
 
 			//Fire effect and destruct if not already destructed
-			Instantiate(OnCollisionEffect, transform.position, transform.rotation);
+			if (OnCollisionEffect) {
+				Instantiate(OnCollisionEffect, transform.position, transform.rotation);
+			}
 			foreach (ParticleEmitter effectParticle in EffectParticles) {
 				if (effectParticle) {
 					effectParticle.emit = false;

@@ -204,7 +204,9 @@ namespace ObjectPool {
 			// Activation always refills the shields to full, both at start and after a burnout.
 			ShieldLifepoints = ShieldMaxLifepoints;
 		
-			// Each activation starts its own recharge chain.
+			// Each activation starts a new recharge chain in place of a tick still pending from
+			// before the burnout.
+			CancelInvoke("ShieldUpRechargeShields");
 			Invoke("ShieldUpRechargeShields", ShieldUpRechargeIntervall);
 		
 			if(ShieldActivationEffect)

@@ -68,7 +68,8 @@ public class GUIEnterNameForHighscore : MonoBehaviour
 
     private void LateUpdate()
     {
-        if (!_lifesDepleted)
+        // While the name is typed, N and H are letters of it, not hotkeys.
+        if (!_lifesDepleted || !_playerNameInputFinished)
         {
             return;
         }
@@ -108,9 +109,8 @@ public class GUIEnterNameForHighscore : MonoBehaviour
         if (_playerNameInputFinished == false)
         {
             GUI.SetNextControlName("TextFieldPlayerName");
-            // The name is capped at 39 characters, and the field width reuses the area's x offset
-            // as its width.
-            _playerName = GUILayout.TextField(_playerName, 39, GUILayout.Width(_guiRect.x));
+            // The name is capped at 39 characters, and the field is as wide as the area.
+            _playerName = GUILayout.TextField(_playerName, 39, GUILayout.Width(_guiRect.width));
 
             // Focus is requested once, after the named control exists in this pass, so that the
             // player can type right away.

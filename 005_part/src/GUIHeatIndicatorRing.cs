@@ -41,12 +41,11 @@ public class GUIHeatIndicatorRing : MonoBehaviour {
         
         //arbitrarily cut MaxHeat into one segment per ring and light up a ring for each segment.
 
-        int ticksPerRing = maxHeatLevel / Rings.Length;
         int ticksToDisplay;
 
         if (heatLevel > 0)
         {
-            ticksToDisplay = heatLevel / ticksPerRing;
+            ticksToDisplay = heatLevel * Rings.Length / maxHeatLevel;
         }
         else
         {

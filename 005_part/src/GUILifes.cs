@@ -66,7 +66,7 @@ public class GUILifes : MonoBehaviour {
             _lifeIcons[i].FadeOut();
         }
         //Keep remaining lifes
-        for (; i > 0; i--) {
+        for (; i >= 0; i--) {
             _lifeIcons[i].FadeIn();
         }
     }

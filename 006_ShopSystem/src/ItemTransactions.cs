@@ -27,7 +27,7 @@ internal sealed partial class ItemTransactions : IItemTransactions
     public List<IItem> GetOwnedItems()
     {
         // Returns a copy, so callers can't add or remove owned items without going through
-        // BuyItem.
+        // BuyItem or SellItem.
         return new List<IItem>(__inventoryOwnedItems);
     }
     public void RemoveAllOwnedItems()
@@ -46,7 +46,8 @@ internal sealed partial class ItemTransactions : IItemTransactions
     }
     public void SellItem(IItem item)
     {
-        __inventoryMoney.AddMoney(item.Price);
+        if (__inventoryOwnedItems.Remove(item))
+            __inventoryMoney.AddMoney(item.Price);
         __validateNotNull(item);
     }
     void __validateNotNull(IItem item)

@@ -93,14 +93,7 @@ namespace UnityEngine
 
         public static Resolution[] resolutions
         {
-            get
-            {
-                return new Resolution[] {
-                    new Resolution { width = 800, height = 600 },
-                    new Resolution { width = 1024, height = 768 },
-                    new Resolution { width = 1280, height = 1024 },
-                    new Resolution { width = 1920, height = 1080 } };
-            }
+            get { return (Resolution[])Host.Resolutions.Clone(); }
         }
 
         public static void SetResolution(int width, int height, bool fullscreen)

@@ -79,6 +79,15 @@ namespace UnityEngine
             GUI.slideNumber = number;
         }
 
+        /// <summary>
+        /// The resolutions that the display offers.
+        /// </summary>
+        public static Resolution[] Resolutions = {
+            new Resolution { width = 800, height = 600 },
+            new Resolution { width = 1024, height = 768 },
+            new Resolution { width = 1280, height = 1024 },
+            new Resolution { width = 1920, height = 1080 } };
+
         public static bool QuitRequested
         {
             get { return Application.quitRequested; }

@@ -32,6 +32,10 @@ namespace UnityEditorFassade {
         /// ScoreChanged handlers run off Unity's main thread.
         /// </summary>
         private System.Timers.Timer     _Timer;
+        /// <summary>
+        /// Taken by every change of the score, the combo and the timer, from either thread.
+        /// </summary>
+        private readonly object         _ComboLock = new object();
         private ShopSystem.IMoney       _Money;
 
         //from level obj mgr
@@ -74,16 +78,18 @@ namespace UnityEditorFassade {
                 throw new System.ArgumentException("Amount of Points can't be a negative number");
             }
 
-            if (amount > 0){
-                _TempScore += amount;
-                _ComboMult += 1;
+            lock (_ComboLock) {
+                if (amount > 0){
+                    _TempScore += amount;
+                    _ComboMult += 1;
 
-                // Each kill restarts the window, so a combo lasts as long as kills keep arriving
-                // within the interval.
-                RestartComboTimer();
+                    // Each kill restarts the window, so a combo lasts as long as kills keep arriving
+                    // within the interval.
+                    RestartComboTimer();
 
-                if (ScoreComboNewPointsAdded != null) {
-                    ScoreComboNewPointsAdded(this, new ScoreComboEventArgs(_TempScore, _ComboMult, _Pos));
+                    if (ScoreComboNewPointsAdded != null) {
+                        ScoreComboNewPointsAdded(this, new ScoreComboEventArgs(_TempScore, _ComboMult, _Pos));
+                    }
                 }
             }
         } 
@@ -105,13 +111,15 @@ namespace UnityEditorFassade {
         /// Discards an unfinished combo without paying it out; money already added is kept.
         /// </summary>
         public void ResetScore(){
-            _Timer.Stop();
-            _CurrentScore = 0;
-            _TempScore = 0;
-            _ComboMult = 0;
+            lock (_ComboLock) {
+                _Timer.Stop();
+                _CurrentScore = 0;
+                _TempScore = 0;
+                _ComboMult = 0;
 
-            if (ScoreChanged != null) {
-                ScoreChanged(this, new ScoreChangedEventArgs(_CurrentScore, UnityEngine.Vector3.zero));
+                if (ScoreChanged != null) {
+                    ScoreChanged(this, new ScoreChangedEventArgs(_CurrentScore, UnityEngine.Vector3.zero));
+                }
             }
         }
 
@@ -122,24 +130,28 @@ namespace UnityEditorFassade {
 
         private void ComboTimePassed(object sender, System.Timers.ElapsedEventArgs e){
            
-            // Example: kills worth 10, 20 and 30 give temp 60 and multiplier 3, which adds 180
-            // points and 180 money.
-            int comboPoints = _TempScore * _ComboMult;
+            // The payout and the stop below hold the lock together, so a kill on the main thread
+            // lands either in this payout or, with a restarted timer, in the next combo.
+            lock (_ComboLock) {
+                // Example: kills worth 10, 20 and 30 give temp 60 and multiplier 3, which adds 180
+                // points and 180 money.
+                int comboPoints = _TempScore * _ComboMult;
 
-            _CurrentScore += comboPoints;
-                                                    
-            // Points convert one to one into money.
-            _Money.AddMoney(comboPoints);
+                _CurrentScore += comboPoints;
+                                                        
+                // Points convert one to one into money.
+                _Money.AddMoney(comboPoints);
 
-            _TempScore = 0;
-            _ComboMult = 0;                                    
+                _TempScore = 0;
+                _ComboMult = 0;                                    
 
-            // Timer AutoReset defaults to true, so without this stop it would fire again every
-            // interval on an empty combo.
-            _Timer.Stop();
+                // Timer AutoReset defaults to true, so without this stop it would fire again every
+                // interval on an empty combo.
+                _Timer.Stop();
 
-            if (ScoreChanged != null) {
-                ScoreChanged(this, new ScoreChangedEventArgs(_CurrentScore, _Pos));
+                if (ScoreChanged != null) {
+                    ScoreChanged(this, new ScoreChangedEventArgs(_CurrentScore, _Pos));
+                }
             }
         }
 

@@ -48,6 +48,7 @@ namespace ObjectPool.Asteroids.VIRIDIAN {
         protected override void Start() {
             base.Start();
             CurrentShieldStrength = MaxShieldStrength;
+            InvokeRepeating("RegenerateShield", 1f, 1f);
         }
 
         /// <summary>
