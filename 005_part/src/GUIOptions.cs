@@ -46,11 +46,12 @@ public class GUIOptions : GUIMenue
         _qualityLevels = Enum.GetValues(typeof(QualityLevel));
         _controlSchemes = Enum.GetValues(typeof(ControlScheme));
         _resolutions = Screen.resolutions;
+        Resolution[] largeResolutions = Array.FindAll(_resolutions, resolution => resolution.width >= 1024 && resolution.height >= 768);
         // Resolutions below 1024x768 are dropped only when several are offered and one is at least
         // that large, so a lone resolution or only smaller ones are kept.
-        if (_resolutions.Length > 1 && Array.Exists(_resolutions, resolution => resolution.width >= 1024 && resolution.height >= 768))
+        if (_resolutions.Length > 1 && largeResolutions.Length > 0)
         {
-            _resolutions = Array.FindAll(_resolutions, resolution => resolution.width >= 1024 && resolution.height >= 768);
+            _resolutions = largeResolutions;
         }
 
         //set initial audiovolume
