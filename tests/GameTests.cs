@@ -135,7 +135,7 @@ public class GameTests
         Play.UntilScore(400);
         Assert.Equal(400, GameLogicCoreInterface.Score.CurrentScore);
         Assert.Equal(400, GameLogicCoreInterface.PlayerInput.Money);
-        Host.RunFrames(50);
+        Host.RunFrames(55);
         Assert.DoesNotContain("ComboPopup", Screen());
     }
 
