@@ -30,10 +30,9 @@ public class GUILifes : MonoBehaviour {
 
     private void InitalizeLifesDisplay(int numberOfLifes, Camera guiCamera) {
 
-        // Despite the names these are quarters of the screen, and the integer division happens
-        // before the conversion to float.
-        float heightThird = Screen.height / 4;
-        float widthThird = Screen.width / 4;
+        // The integer division happens before the conversion to float.
+        float fourthOfScreenHeight = Screen.height / 4;
+        float fourthOfScreenWidth = Screen.width / 4;
 
         if (_lifeIcons == null) {
             _lifeIcons = new List<FadeObject>();
@@ -49,7 +48,7 @@ public class GUILifes : MonoBehaviour {
 
         // The modifier's z scales the vertical screen position and its y scales the camera depth,
         // so the components do not line up one to one.
-        _lifepointsDisplayPosition = guiCamera.ScreenToWorldPoint(new Vector3(widthThird * positionModifier.x, heightThird * positionModifier.z, guiCamera.transform.position.y * positionModifier.y));
+        _lifepointsDisplayPosition = guiCamera.ScreenToWorldPoint(new Vector3(fourthOfScreenWidth * positionModifier.x, fourthOfScreenHeight * positionModifier.z, guiCamera.transform.position.y * positionModifier.y));
         for (int i = 0; i < numberOfLifes; i++) {
             // Icons are laid out leftward from the anchor, spaced by DistanceBetweenLifeIcons
             // each.

@@ -22,7 +22,7 @@ namespace Level
 			LevelGeometry levelGeometryInterfaceRef = new LevelGeometry ();
 			LevelObjects levelObjectsInterfaceRef = new LevelObjects (playerObjects, enemyObjects, specialObjects);
 
-			LevelObjectsBinder levelObjectsHelper = new LevelObjectsBinder ();
+			LevelObjectsBinder levelObjectsBinder = new LevelObjectsBinder ();
 
 			// This goes through the setter, so a frequency below 1 makes construction throw.
 			levelOperationsInterfaceRef.LevelOfDifficultyIncreaseFrequency = levelOfDifficultyIncreaseFrequency;
@@ -34,9 +34,9 @@ namespace Level
 			// partly wired object.
 			levelObjectsInterfaceRef.SetLevelOperations (levelOperationsInterfaceRef);
 			levelObjectsInterfaceRef.SetLevelGeometry (levelGeometryInterfaceRef);
-			levelObjectsInterfaceRef.SetLevelObjectsBinder (levelObjectsHelper);
+			levelObjectsInterfaceRef.SetLevelObjectsBinder (levelObjectsBinder);
 			
-			levelObjectsHelper.SetLevelObjects (levelObjectsInterfaceRef);
+			levelObjectsBinder.SetLevelObjects (levelObjectsInterfaceRef);
 
 			LevelOperationsInterface = levelOperationsInterfaceRef;
 			LevelObjectsInterface = levelObjectsInterfaceRef;

@@ -124,7 +124,7 @@ namespace Level
 
 		public Int32 _incrementOfAsteroidsPerLevel = 2;
 
-		private LevelObjectsBinder _levelObjectsHelper;
+		private LevelObjectsBinder _levelObjectsBinder;
 
 		internal LevelObjects (IPlayerObjects playerObjects, IEnemyObjects enemyObjects, ISpecialObjects specialObjects)
 		{		
@@ -385,11 +385,11 @@ namespace Level
 
 
 		internal LevelObjectsBinder GetLevelObjectsBinder() {
-			return _levelObjectsHelper;
+			return _levelObjectsBinder;
 		}
 
-		internal void SetLevelObjectsBinder(LevelObjectsBinder helper) {
-			_levelObjectsHelper = helper;
+		internal void SetLevelObjectsBinder(LevelObjectsBinder binder) {
+			_levelObjectsBinder = binder;
 		}
 
 		internal ILevelOperations GetLevelOperations() {
@@ -441,8 +441,8 @@ namespace Level
 
 			// With base 4, increment 2 and level 3, this spawns 10 asteroids. Before the first
 			// load the level is 0, which leaves just the base count.
-			Int32 numNot = _levelOperations.CurrentLevel ();
-			Int32 nAsteroids = BaseNumberOfAsteroids + (numNot * IncrementOfAsteroidsPerLevel);
+			Int32 currentLevel = _levelOperations.CurrentLevel ();
+			Int32 nAsteroids = BaseNumberOfAsteroids + (currentLevel * IncrementOfAsteroidsPerLevel);
 			
 			for (Int32 i = 0; i < nAsteroids; i++) {							
 					ILevelObject objectToSpawn = _enemyObjects.GetRandomAsteroidForLevelOfDifficulty (_levelOperations.GetCurrentLevelOfDifficulty ());

@@ -59,24 +59,24 @@ internal sealed partial class LevelProgression : ILevelOperations
 
 		Array arrayLoD = Enum.GetValues (typeof(LevelOfDifficulty));
 		Int32 nArrayLoD = arrayLoD.Length;
-		Int32 tLevel = 0;
+		Int32 levelOfDifficultyIndex = 0;
 
 		try {
 			// Both operands are integers, so the division already truncates before Mathf.Floor.
 			// With frequency 5, level 12 gives 2 and levels 2 to 4 give 0.
-			tLevel = (Int32)Mathf.Floor (CurrentLevel () / _levelOfDifficultyIncreaseFrequency);
+			levelOfDifficultyIndex = (Int32)Mathf.Floor (CurrentLevel () / _levelOfDifficultyIncreaseFrequency);
 		} catch (System.DivideByZeroException) {
-			tLevel = 0;
+			levelOfDifficultyIndex = 0;
 		}
 
 		LevelOfDifficulty levelOfDifficulty;
 
 		// Indexes past the last enum value clamp to index nArrayLoD - 1. With three values,
 		// frequency 5 and level 17, the index is 3 and clamps to 2.
-		if (tLevel > nArrayLoD - 1) {
+		if (levelOfDifficultyIndex > nArrayLoD - 1) {
 			levelOfDifficulty = (LevelOfDifficulty)(nArrayLoD - 1);
 		} else {
-			levelOfDifficulty = (LevelOfDifficulty)tLevel;
+			levelOfDifficulty = (LevelOfDifficulty)levelOfDifficultyIndex;
 		}
 
 

@@ -121,30 +121,30 @@ namespace ObjectPool {
         {
             if (collider!= null)
             {
-                var wriggle = new List<float>();
-                wriggle.Add(PrefabReference.collider.bounds.extents.x);
-                wriggle.Add(PrefabReference.collider.bounds.extents.y);
-                wriggle.Add(PrefabReference.collider.bounds.extents.z);
-                _maxExtents = wriggle.Max();
+                var axisExtents = new List<float>();
+                axisExtents.Add(PrefabReference.collider.bounds.extents.x);
+                axisExtents.Add(PrefabReference.collider.bounds.extents.y);
+                axisExtents.Add(PrefabReference.collider.bounds.extents.z);
+                _maxExtents = axisExtents.Max();
             } else
             {
-                var newVal = 0f;
+                var largestExtent = 0f;
                 foreach (Transform child in transform)
                 {
                     if (child.collider != null)
                     {
-                        var wriggle = new List<float>();
-                        wriggle.Add(child.collider.bounds.extents.x);
-                        wriggle.Add(child.collider.bounds.extents.y);
-                        wriggle.Add(child.collider.bounds.extents.z);
-                        var next = wriggle.Max();
-                        if (next > newVal) {
-                            newVal = next;
+                        var axisExtents = new List<float>();
+                        axisExtents.Add(child.collider.bounds.extents.x);
+                        axisExtents.Add(child.collider.bounds.extents.y);
+                        axisExtents.Add(child.collider.bounds.extents.z);
+                        var next = axisExtents.Max();
+                        if (next > largestExtent) {
+                            largestExtent = next;
                         }
                     }
 
                 }
-                _maxExtents = newVal;
+                _maxExtents = largestExtent;
             }
 
         }

@@ -257,8 +257,8 @@ namespace ObjectPool {
 			// show shield hit effect
 			if(ShieldHitEffect)
 			{
-				Transform shieldsShootEffectInstance = Instantiate(ShieldHitEffect, transform.position, transform.rotation) as Transform;
-				shieldsShootEffectInstance.parent = transform;
+				Transform shieldHitEffectInstance = Instantiate(ShieldHitEffect, transform.position, transform.rotation) as Transform;
+				shieldHitEffectInstance.parent = transform;
 			}
 			
 			// Clamped at zero. For example, 5 points minus 8 damage gives 0, not -3. Damage beyond

@@ -19,17 +19,17 @@ namespace ObjectPool.Projectiles.Properties {
         private void FireProjectile() {
 
             if (WeaponSpread.magnitude > 0) {
-                var newQuaternion = Tools.Vector3Random.GetRandomizedVector3(WeaponSpread);
+                var direction = Tools.Vector3Random.GetRandomizedVector3(WeaponSpread);
                 // Fixing z at 1 keeps the direction pointing forward in local space before it is
                 // turned into world space.
-                newQuaternion.z = 1;
+                direction.z = 1;
                 // Random.Range with ints excludes the upper bound, so each axis is multiplied by
                 // -1, 0 or 1; a zero flattens the spread on that axis.
-                newQuaternion.x = newQuaternion.x * Random.Range(-1, 2);
-                newQuaternion.y = newQuaternion.y * Random.Range(-1, 2);
-                newQuaternion = transform.TransformDirection(newQuaternion);
-                Quaternion localRotation = Quaternion.LookRotation(newQuaternion,Vector3.up);
-                BaseClass.SpawnObject(SubAmmo,transform.position, localRotation, rigidbody.velocity);
+                direction.x = direction.x * Random.Range(-1, 2);
+                direction.y = direction.y * Random.Range(-1, 2);
+                direction = transform.TransformDirection(direction);
+                Quaternion newRotation = Quaternion.LookRotation(direction,Vector3.up);
+                BaseClass.SpawnObject(SubAmmo,transform.position, newRotation, rigidbody.velocity);
             } 
             else {
             BaseClass.SpawnObject(SubAmmo,transform.position, transform.rotation, rigidbody.velocity);
