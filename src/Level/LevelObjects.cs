@@ -453,7 +453,7 @@ namespace Level
 						// asteroid is skipped, so a level can end up with fewer than nAsteroids.
 						position = FindSpawnPosition (objectToSpawn.MaxExtents);
 					} catch (SpawningFailedException e){
-						UnityEngine.Debug.Log (((object)e.StackTrace).ToString ());
+						UnityEngine.Debug.Log (e.StackTrace);
 						UnityEngine.Debug.Log ("To much stuff in area.");
 						continue;
 					}
@@ -499,14 +499,12 @@ namespace Level
 			// bound), and an axis with a bound of 0 is always 0.
 			Int32 iterations = 0;
 			
-			System.Random randomObject = _spawnRandom;
-
 			while (iterations < 100) {
 				iterations++;
 		
-				Vector3 testPosition = new Vector3 (((System.Single)randomObject.NextDouble ()) * _levelGeometry.LevelBounds.x,
-				                                   ((System.Single)randomObject.NextDouble ()) * _levelGeometry.LevelBounds.y,
-				                                   ((System.Single)randomObject.NextDouble ()) * _levelGeometry.LevelBounds.z);
+				Vector3 testPosition = new Vector3 (((System.Single)_spawnRandom.NextDouble ()) * _levelGeometry.LevelBounds.x,
+				                                   ((System.Single)_spawnRandom.NextDouble ()) * _levelGeometry.LevelBounds.y,
+				                                   ((System.Single)_spawnRandom.NextDouble ()) * _levelGeometry.LevelBounds.z);
 	
 			
 				// A spot counts as free only if no collider touches a sphere of the given radius

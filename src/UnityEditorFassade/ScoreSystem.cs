@@ -49,7 +49,7 @@ namespace UnityEditorFassade {
             _LevelObjects = levelObjects;
 
             // The timer is created stopped and only started by a scored kill.
-            _Timer = new System.Timers.Timer((double)ComboTimeIntervall);
+            _Timer = new System.Timers.Timer(ComboTimeIntervall);
             _Timer.Elapsed += new System.Timers.ElapsedEventHandler(ComboTimePassed);
 
             _Money = money;

@@ -22,7 +22,7 @@ namespace ObjectPool.Projectiles.Properties {
 
         protected virtual void DoDamage(AbstractLevelObject objectHit) {
             // The damage is passed under the "amount" key.
-            Hashtable ht = new Hashtable {{"amount", (object) Damage}};
+            Hashtable ht = new Hashtable {{"amount", Damage}};
 
             objectHit.ApplyDamage(ht);
         }
